@@ -1,0 +1,10 @@
+namespace Localization
+{
+    public static class LocalizationManager
+    {
+        public static string getLocalizedString(string key, string defaultValue)
+        {
+            return EtceteraAndroid.getLocalizedString(key, defaultValue);
+        }
+    }
+}
