@@ -158,7 +158,7 @@ namespace Host
             var names = Enumerable.Range(1, 15).Select(n => n.ToString()).Append("locked").ToArray();
             ms.levelButtonSprites = levels.Select(b => Tk2dSprite(b.gameObject, names)).ToArray();
             for (int i = 0; i < 15; i++) ms.levelButtonSprites[i].spriteId = i;
-            ms.levelButtonsNews = levels.Select(b => Picture("new", b.gameObject, "new")).ToArray();
+            ms.levelButtonsNews = levels.Select(b => Picture("new", b.gameObject, "new", false)).ToArray();
             ms.levelArrows = new[] { Button("Do_SwitchSeason1", select).gameObject, Button("Do_SwitchSeason2", select).gameObject };
             ms.seasonText1 = Text("seasonText1", select);
             ms.seasonText2 = Text("seasonText2", select);

@@ -26,7 +26,7 @@ namespace Tests
             Assert.False(Splash(p.Do("click Do_ToPauseMenu_", "click Do_MainMenu_", "wait 2", "show")));
             p.Do("quit");
             p.Restart();
-            Assert.True(Splash(p.Show()));
+            Assert.True(Splash(p.Do("wait 0.1", "show")));
         }
 
         [Fact]
@@ -188,14 +188,17 @@ namespace Tests
         public void ProgressAndSettings_SurviveARestartOfTheGame()
         {
             using var p = new Play();
-            p.PlayLevel(1);
+            p.ToLevelSelect();
+            p.Accept("5s", 3);
             p.Win();
-            p.Do("click Do_ToLevelSelect_", "wait 2", "quit");
+            p.Do("click Do_ToLevelSelect_", "wait 2", "click Do_SwitchSeason2", "quit");
             p.Restart();
             var select = p.Do("tap", "wait 0.1", "click Do_ToMenu3", "wait 1", "click Do_RequestMenu4", "wait 1.5", "show");
             Assert.Contains("scene 0_Startscene, screen levelselect", select);
-            Assert.Contains("1c_LevelSelect/Do_LoadLevel2: sprite 2", select);
-            Assert.DoesNotContain("1c_LevelSelect/Do_LoadLevel1/new: sprite new", select);
+            Assert.Contains("1c_LevelSelect/seasonText1: text Early Summer", select);
+            var spring = p.Do("click Do_SwitchSeason1", "show");
+            Assert.Contains("1c_LevelSelect/Do_LoadLevel6: sprite 6", spring);
+            Assert.DoesNotContain("1c_LevelSelect/Do_LoadLevel5/new: sprite new", spring);
         }
 
         [Fact]

@@ -14,7 +14,7 @@ public static class FacebookAndroid
     public static void init(bool printDebugOutput) { }
     public static void logout() => session = false;
     public static bool isSessionValid() => session;
-    public static List<object> getSessionPermissions() => new List<object>();
+    public static List<object> getSessionPermissions() => session ? new List<object> { "public_profile" } : new List<object>();
 
     public static void login()
     {
