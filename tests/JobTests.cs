@@ -33,7 +33,8 @@ namespace Tests
         public void Menus_TitleToStartScreenWithFourEvenSeasonViews_AndBack_KeysSwitchScreens()
         {
             using var p = new Play();
-            var start = p.Do("tap", "wait 0.1", "click Do_ToMenu3", "wait 1.5", "show");
+            p.ToStartScreen();
+            var start = p.Do("wait 0.5", "show");
             Assert.Contains("scene 0_Startscene, screen start", start);
             Assert.Contains("camera Backgroundsystem/springcamera: x 0 w 0.25", start);
             Assert.Contains("camera Backgroundsystem/earlycamera: x 0.25 w 0.25", start);
@@ -49,7 +50,8 @@ namespace Tests
         public void Tutorial_ThreePagesWithTheirTexts_ThenTheLevelSelect_AndAgainOnRequest()
         {
             using var p = new Play();
-            var page1 = p.Do("tap", "wait 0.1", "click Do_ToMenu3", "wait 1", "click Do_RequestMenu4", "show");
+            p.ToStartScreen();
+            var page1 = p.Do("click Do_RequestMenu4", "show");
             Assert.Contains("UICamera/tutorial/tutorialpicture: sprite tutorial1", page1);
             Assert.Contains("UICamera/tutorial/title: text Tap the blocks", page1);
             Assert.Contains(page1, l => l.StartsWith("UICamera/tutorial/text: text Tap a block to take it away."));
@@ -193,7 +195,8 @@ namespace Tests
             p.Win();
             p.Do("click Do_ToLevelSelect_", "wait 2", "click Do_SwitchSeason2", "quit");
             p.Restart();
-            var select = p.Do("tap", "wait 0.1", "click Do_ToMenu3", "wait 1", "click Do_RequestMenu4", "wait 1.5", "show");
+            p.ToStartScreen();
+            var select = p.Do("click Do_RequestMenu4", "wait 1.5", "show");
             Assert.Contains("scene 0_Startscene, screen levelselect", select);
             Assert.Contains("1c_LevelSelect/seasonText1: text Early Summer", select);
             var spring = p.Do("click Do_SwitchSeason1", "show");
@@ -205,7 +208,7 @@ namespace Tests
         public void Sound_TurnsOffAndOnWithItsIcon_AndStaysOffInALevel()
         {
             using var p = new Play();
-            p.Do("tap", "wait 0.1", "click Do_ToMenu3", "wait 1");
+            p.ToStartScreen();
             var off = p.Do("click Do_AudioToggle_", "show");
             Assert.Contains("UICamera/audiosymbol: sprite audio-off", off);
             Assert.Contains("music off", off);
@@ -267,7 +270,7 @@ namespace Tests
         public void FacebookAndTwitter_LogInFirst_ThenPostTheMessage_TwitterAsksFirst()
         {
             using var p = new Play();
-            p.Do("tap", "wait 0.1", "click Do_ToMenu3", "wait 1");
+            p.ToStartScreen();
             var login = p.Do("click Do_ToFacebook_");
             Assert.Contains("*******fb session opened", login);
             Assert.DoesNotContain(login, l => l.StartsWith("facebook dialog"));
@@ -285,7 +288,7 @@ namespace Tests
         public void SponsorLinks_OpenTheWebsiteAndTheTwoApps()
         {
             using var p = new Play();
-            p.Do("tap", "wait 0.1", "click Do_ToMenu3", "wait 1");
+            p.ToStartScreen();
             Assert.Contains("open URL http://www.sponsor-insurance.example", p.Do("click Do_GoToWebsite_"));
             Assert.Contains("open URL https://play.google.com/store/apps/details?id=com.example.sponsorapp.one", p.Do("click Do_GoToApp1"));
             Assert.Contains("open URL https://play.google.com/store/apps/details?id=com.example.sponsorapp.two", p.Do("click Do_GoToApp2"));

@@ -33,10 +33,14 @@ namespace Tests
 
         public string[] Show() => Do("show");
 
-        // Past the splash and the title, through the tutorial on the first run, to the level select.
+        // Past the splash and the title to the start screen.
+        public void ToStartScreen() => Do("tap", "wait 0.1", "click Do_ToMenu3", "wait 1");
+
+        // On through the tutorial, on the first run, to the level select.
         public void ToLevelSelect()
         {
-            Do("tap", "wait 0.1", "click Do_ToMenu3", "wait 1", "click Do_RequestMenu4", "wait 0.1");
+            ToStartScreen();
+            Do("click Do_RequestMenu4", "wait 0.1");
             if (GameObject.Find("tutorial") != null) Do("click Do_TutorialOK_", "click Do_TutorialOK_", "click Do_TutorialOK_");
             Do("wait 1.5");
         }
