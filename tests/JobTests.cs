@@ -274,10 +274,10 @@ namespace Tests
             var login = p.Do("click Do_ToFacebook_");
             Assert.Contains("*******fb session opened", login);
             Assert.DoesNotContain(login, l => l.StartsWith("facebook dialog"));
-            Assert.Contains(p.Do("click Do_ToFacebook_"), l => l.StartsWith("facebook dialog feed: ") && l.EndsWith("description=Balance, skill, fun - come and play Seasons of Life with me!"));
+            Assert.Contains(p.Do("click Do_ToFacebook_"), l => l.StartsWith("facebook dialog feed: ") && l.EndsWith("description=Balance, skill, fun - come and play with me!"));
 
-            Assert.Contains("alert: Post to Twitter? / Balance, skill, fun - play Seasons of Life with me! [OK] [Cancel]", p.Do("click Do_ToTwitter_"));
-            Assert.Contains("twitter status update: Balance, skill, fun - play Seasons of Life with me! http://share.example/app", p.Do("alert OK"));
+            Assert.Contains("alert: Post to Twitter? / Balance, skill, fun - play with me! [OK] [Cancel]", p.Do("click Do_ToTwitter_"));
+            Assert.Contains("twitter status update: Balance, skill, fun - play with me! http://share.example/app", p.Do("alert OK"));
             p.Do("click Do_ToTwitter_");
             var cancelled = p.Do("alert Cancel");
             Assert.Contains("cancelled tweet action", cancelled);
