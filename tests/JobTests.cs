@@ -227,7 +227,9 @@ namespace Tests
         public void ChallengeFromAFriend_ShowsLevelSeasonAndDraws_AcceptPlaysIt_DeclineGoesToStart_InvalidShowsNothing()
         {
             using var p = new Play();
-            var offer = p.Do("tap", "wait 0.1", "link seasonsoflife://games/seasons-of-life/challenge/?level=3e&draws=7", "wait 1", "show");
+            p.Do("tap", "wait 0.1");
+            p.Link("level=3e&draws=7");
+            var offer = p.Show();
             Assert.Contains("scene 0_Startscene, screen challengefromfriend", offer);
             Assert.Contains("1e_ChallengeFromFriend/message: text Level 3 Season Early Summer", offer);
             Assert.Contains("1e_ChallengeFromFriend/draws: text 7", offer);
