@@ -72,8 +72,8 @@ public class Character : MonoBehaviour {
                 if (theface.sprite == sprite_blink) {
                     if (sprite_normal != null)
                         theface.sprite = sprite_normal;
-                    blinktimer = 4+Random.value*8;
                 }
+                blinktimer = 4+Random.value*8;
             }
         }
     }

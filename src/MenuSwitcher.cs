@@ -219,7 +219,10 @@ public class MenuSwitcher : MonoBehaviour
                 break;
             case 7:
                 this.targetScreen = screen.game;
-                this.InitNrButtons();
+                // Coming back from the pause screen keeps the counters of the level being played.
+                if (this.currentScreen != screen.pause) {
+                    this.InitNrButtons();
+                }
                 break;
             case 8:
                 this.targetScreen = screen.pause;
@@ -259,6 +262,9 @@ public class MenuSwitcher : MonoBehaviour
                 this.selectedSeason = 0;
                 break;
         }
+        // Saved like a season chosen in the level select, so the level's scene, its next level and
+        // its music follow the challenge's season.
+        PlayerPrefs.SetInt("SelectedSeason", this.selectedSeason);
 
         this.Do_LoadLevel(nr);
     }

@@ -14,10 +14,16 @@ public class SoundMachine : MonoBehaviour
     static SoundMachine _instance =null;
     void Awake()
     {
-        // Only the first instance becomes Instance, but every instance is kept across scene loads.
+        // Only the first instance becomes Instance and is kept across scene loads; a second one,
+        // from loading its scene again, is destroyed.
         if (_instance == null)
         {
             _instance = this;
+        }
+        else if (_instance != this)
+        {
+            Destroy(this.gameObject);
+            return;
         }
         DontDestroyOnLoad(this.gameObject);
     }

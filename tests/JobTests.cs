@@ -166,9 +166,11 @@ namespace Tests
         {
             using var p = new Play();
             p.PlayLevel(1);
-            Assert.Contains("scene Level_1s, screen pause", p.Do("click Do_ToPauseMenu_", "wait 1", "show"));
+            Assert.Contains("scene Level_1s, screen pause", p.Do("tap Block2", "click Do_ToPauseMenu_", "wait 1", "show"));
             Assert.DoesNotContain("sound: sfx0", p.Do("tap Block1", "wait 1"));
-            Assert.Contains("scene Level_1s, screen game", p.Do("click Do_ResumeGame_", "wait 1", "show"));
+            var resumed = p.Do("click Do_ResumeGame_", "wait 1", "show");
+            Assert.Contains("scene Level_1s, screen game", resumed);
+            Assert.Contains("2a_Game/moves: text 1", resumed);
             Assert.Contains("sound: sfx0", p.Do("tap Block1"));
             var restarted = p.Do("click Do_ToPauseMenu_", "click Do_Restart_", "wait 2", "show");
             Assert.Contains("scene Level_1s, screen game", restarted);
@@ -232,7 +234,7 @@ namespace Tests
             var offer = p.Show();
             Assert.Contains("scene 0_Startscene, screen challengefromfriend", offer);
             Assert.Contains("1e_ChallengeFromFriend/message: text Level 3 Season Early Summer", offer);
-            Assert.Contains("1e_ChallengeFromFriend/draws: text 7", offer);
+            Assert.Contains("1e_ChallengeFromFriend/draws: text 07", offer);
             var level = p.Do("click Do_ActivateChallenge_", "wait 2", "show");
             Assert.Contains("scene Level_3e, screen game", level);
             Assert.Contains("camera Backgroundsystem/earlycamera: x 0 w 1", level);
@@ -241,6 +243,10 @@ namespace Tests
             Assert.Contains("Frau_Early/face: sprite normal", level);
             Assert.DoesNotContain(level, l => l.StartsWith("Teenager"));
             Assert.Contains("2a_Game/challengebar/draws: text 7", level);
+            p.Win();
+            var next = p.Do("click Do_NextLevel_", "wait 2", "show");
+            Assert.Contains("scene Level_4e, screen game", next);
+            Assert.Contains("music music4", next);
 
             p.Do("click Do_MainMenu_", "wait 2");
             p.Link("level=4w&draws=2");

@@ -58,7 +58,7 @@ namespace Challenge
             }
             messageTextField.Commit();
 			
-			drawsTextField.text = string.Format("{00}", Mathf.Max(1,Mathf.Min(draws, 99)));
+			drawsTextField.text = string.Format("{0:00}", Mathf.Max(1,Mathf.Min(draws, 99)));
 			drawsTextField.Commit();
         }
 		

@@ -126,10 +126,18 @@ namespace Challenge
                 if (challengeString != null)
                 {
                     NameValueCollection param = ParseQueryString(challengeString);
-                    string level = param["level"];
-                    int draws = Convert.ToInt32(param["draws"]);
+                    try
+                    {
+                        string level = param["level"];
+                        int draws = Convert.ToInt32(param["draws"]);
 
-                    _currentChallengeData = new ChallengeData(level, draws);
+                        _currentChallengeData = new ChallengeData(level, draws);
+                    }
+                    catch (Exception) // no level, or a value that is not a number
+                    {
+                        ClearCurrentChallengeData();
+                        throw;
+                    }
 
                     if (_currentChallengeData.IsValid == true)
                     {
@@ -137,7 +145,7 @@ namespace Challenge
                     }
                     else
                     {
-                        _currentChallengeData = null;
+                        ClearCurrentChallengeData();
                         throw new Exception("Challenge Data is invalid! Ignoring Challenge.");
                     }
                 }

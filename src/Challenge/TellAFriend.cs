@@ -158,11 +158,12 @@ namespace Challenge
 				
                 #elif UNITY_IPHONE
 				
-                string message = "There is something awesome you need to know about seasons of life - check it out now!\n\n".Replace("+","%20");
+                subject = "Your friend is challenging you!";
+                string message = this.inpMessage + "\n\n";
                 message += string.Format(CHALLENGE_LINK, level, draws).Replace("+","%20");
 				
-                Debug.Log(string.Format("mailto:?subject={0}&body={1}", WWW.EscapeURL(subject), WWW.EscapeURL(message)));
-                Application.OpenURL(string.Format("mailto:?subject={0}&body={1}", WWW.EscapeURL(subject), WWW.EscapeURL(message)));
+                Debug.Log(string.Format("mailto:{0}?subject={1}&body={2}", inpEMail, WWW.EscapeURL(subject), WWW.EscapeURL(message)));
+                Application.OpenURL(string.Format("mailto:{0}?subject={1}&body={2}", inpEMail, WWW.EscapeURL(subject), WWW.EscapeURL(message)));
                 #endif
 	        }
 	        else
