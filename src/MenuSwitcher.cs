@@ -74,7 +74,7 @@ public class MenuSwitcher : MonoBehaviour
     public tk2dTextMesh tutorialtoptext2;
     public tk2dTextMesh tutorialbottomtext1;
     public tk2dTextMesh tutorialbottomtext2;
-    private int pretutorialbuffer = 4;
+    private int pretutorialbuffer = (int)screen.levelselect;
 
     //Challenge
     public Texture2D miniswitch;
@@ -125,16 +125,16 @@ public class MenuSwitcher : MonoBehaviour
 		
 		
 		//now we start in main menu
-        int coresplease = 0;
+        int tolevelmenu = 0;
 		if (startwithswitch) {
             this.InitNrButtons();
 
 			switchanimation.clip = switchopen;
 			switchanimation.Play();
 		} else {
-            coresplease = PlayerPrefs.GetInt("ToLevelMenu");
+            tolevelmenu = PlayerPrefs.GetInt("ToLevelMenu");
 
-            if(coresplease == 1) {
+            if(tolevelmenu == 1) {
                 currentScreen = screen.levelselect;
             }
 		}
@@ -145,7 +145,7 @@ public class MenuSwitcher : MonoBehaviour
         // buttons would show season 0.
         this.selectedSeason = PlayerPrefs.GetInt("SelectedSeason");
 
-        if (coresplease == 1) {
+        if (tolevelmenu == 1) {
             this.UpdateSeasonButtons();
         }
 
@@ -376,10 +376,8 @@ public class MenuSwitcher : MonoBehaviour
             // keys. Screen 0 reads "TUTORIAL_1_TITLE".
             this.tutorialpicture.sprite = this.tutorialpictures[this.currenttuttorialscreen];
 
-            string texttop = string.Empty; string textbottom = string.Empty;
-
-            texttop = EtceteraAndroid.getLocalizedString("TUTORIAL_" + (this.currenttuttorialscreen + 1).ToString() + "_TITLE", string.Empty);
-            textbottom = EtceteraAndroid.getLocalizedString("TUTORIAL_" + (this.currenttuttorialscreen + 1).ToString() + "_TEXT", string.Empty);
+            string texttop = EtceteraAndroid.getLocalizedString("TUTORIAL_" + (this.currenttuttorialscreen + 1).ToString() + "_TITLE", string.Empty);
+            string textbottom = EtceteraAndroid.getLocalizedString("TUTORIAL_" + (this.currenttuttorialscreen + 1).ToString() + "_TEXT", string.Empty);
 
             this.tutorialtoptext1.text = texttop;
             this.tutorialtoptext2.text = texttop;
@@ -394,7 +392,7 @@ public class MenuSwitcher : MonoBehaviour
 
         }
         else {
-            if (this.pretutorialbuffer == 4) {
+            if (this.pretutorialbuffer == (int)screen.levelselect) {
                 Do_ToMenu(pretutorialbuffer);
             }
         }
@@ -410,10 +408,8 @@ public class MenuSwitcher : MonoBehaviour
 
             this.tutorialpicture.sprite = this.tutorialpictures[this.currenttuttorialscreen];
 
-            string texttop = string.Empty; string textbottom = string.Empty;
-
-            texttop = EtceteraAndroid.getLocalizedString("TUTORIAL_" + (this.currenttuttorialscreen + 1).ToString() + "_TITLE", string.Empty);
-            textbottom = EtceteraAndroid.getLocalizedString("TUTORIAL_" + (this.currenttuttorialscreen + 1).ToString() + "_TEXT", string.Empty);
+            string texttop = EtceteraAndroid.getLocalizedString("TUTORIAL_" + (this.currenttuttorialscreen + 1).ToString() + "_TITLE", string.Empty);
+            string textbottom = EtceteraAndroid.getLocalizedString("TUTORIAL_" + (this.currenttuttorialscreen + 1).ToString() + "_TEXT", string.Empty);
 
             this.tutorialtoptext1.text = texttop;
             this.tutorialtoptext2.text = texttop;
@@ -438,24 +434,23 @@ public class MenuSwitcher : MonoBehaviour
     }
 
     public void Do_GoToWebsite() {
-        string dipsaoi = string.Empty;
-        dipsaoi = EtceteraAndroid.getLocalizedString("IXNEZO_LINK", "http://www.sponsor-insurance.example");
+        string url = EtceteraAndroid.getLocalizedString("IXNEZO_LINK", "http://www.sponsor-insurance.example");
 
-        Application.OpenURL(dipsaoi);
+        Application.OpenURL(url);
     }
 
     public void Do_GoToApp(int appnr) {
-        string dipsaoi = string.Empty;
+        string url = string.Empty;
 
         if (appnr == 1) {
-            dipsaoi = EtceteraAndroid.getLocalizedString("IXNEZO_APP_1_GOOGLEPLAY", "https://play.google.com/store/apps/details?id=com.example.sponsorapp.one");
+            url = EtceteraAndroid.getLocalizedString("IXNEZO_APP_1_GOOGLEPLAY", "https://play.google.com/store/apps/details?id=com.example.sponsorapp.one");
         }
         else if (appnr == 2) {
-            dipsaoi = EtceteraAndroid.getLocalizedString("IXNEZO_APP_2_GOOGLEPLAY", "https://play.google.com/store/apps/details?id=com.example.sponsorapp.two");
+            url = EtceteraAndroid.getLocalizedString("IXNEZO_APP_2_GOOGLEPLAY", "https://play.google.com/store/apps/details?id=com.example.sponsorapp.two");
         }
 
 
-        Application.OpenURL(dipsaoi);
+        Application.OpenURL(url);
     }
 
     public void Do_ToTutorial() {
@@ -473,7 +468,7 @@ public class MenuSwitcher : MonoBehaviour
 
         PlayerPrefs.SetInt("Tutorialdone", 0);
 
-        Do_RequestMenu(8);
+        Do_RequestMenu((int)screen.pause);
     }
 
     public void Do_ToLevelSelect() {
@@ -827,8 +822,7 @@ public class MenuSwitcher : MonoBehaviour
                 break;
         }
 
-        string seasontextstring = string.Empty;
-        seasontextstring = EtceteraAndroid.getLocalizedString("SEASON_" + selectedSeason, string.Empty);
+        string seasontextstring = EtceteraAndroid.getLocalizedString("SEASON_" + selectedSeason, string.Empty);
 
         this.seasonText1.text = seasontextstring;
         this.seasonText2.text = seasontextstring;
@@ -1052,10 +1046,9 @@ public class MenuSwitcher : MonoBehaviour
     public void ShowUnlock(int nr) {
         this.unlocksprite.enabled = true;
 
-        string seasontextstring = string.Empty;
         // nr is a 1-based season number while the localisation keys are 0-based, so nr 2 reads
         // "SEASON_1". Unlock sprites start at season 2, so unlocksprites[0] belongs to nr 2.
-        seasontextstring = EtceteraAndroid.getLocalizedString("SEASON_" + (nr - 1), string.Empty);
+        string seasontextstring = EtceteraAndroid.getLocalizedString("SEASON_" + (nr - 1), string.Empty);
 
         for (int i = 0; i < this.unlockdynamictext.Length; i++) {
             this.unlockdynamictext[i].text = seasontextstring;
@@ -1120,30 +1113,30 @@ public class MenuSwitcher : MonoBehaviour
     public void GoIntoPause() {
         // Pause is done by making every "blk" and "cha" rigidbody kinematic and flagging input as
         // paused. This assumes each tagged object has a Rigidbody2D.
-        GameObject[] thesticks = GameObject.FindGameObjectsWithTag("blk");
-        foreach (GameObject i in thesticks) {
-            Rigidbody2D sticksroll = i.GetComponent<Rigidbody2D>();
-            sticksroll.isKinematic = true;
+        GameObject[] blocks = GameObject.FindGameObjectsWithTag("blk");
+        foreach (GameObject i in blocks) {
+            Rigidbody2D blockbody = i.GetComponent<Rigidbody2D>();
+            blockbody.isKinematic = true;
         }
-        GameObject[] stickychars = GameObject.FindGameObjectsWithTag("cha");
-        foreach (GameObject i in stickychars) {
-            Rigidbody2D sticksheroll = i.GetComponent<Rigidbody2D>();
-            sticksheroll.isKinematic = true;
+        GameObject[] characters = GameObject.FindGameObjectsWithTag("cha");
+        foreach (GameObject i in characters) {
+            Rigidbody2D characterbody = i.GetComponent<Rigidbody2D>();
+            characterbody.isKinematic = true;
         }
         PrototypeHandling ph = GameObject.Find("PlayerInput").GetComponent<PrototypeHandling>();
         ph.paused = true;
     }
 
     public void GetOutOfPause() {
-        GameObject[] thesticks = GameObject.FindGameObjectsWithTag("blk");
-        foreach (GameObject i in thesticks) {
-            Rigidbody2D sticksroll = i.GetComponent<Rigidbody2D>();
-            sticksroll.isKinematic = false;
+        GameObject[] blocks = GameObject.FindGameObjectsWithTag("blk");
+        foreach (GameObject i in blocks) {
+            Rigidbody2D blockbody = i.GetComponent<Rigidbody2D>();
+            blockbody.isKinematic = false;
         }
-        GameObject[] stickychars = GameObject.FindGameObjectsWithTag("cha");
-        foreach (GameObject i in stickychars) {
-            Rigidbody2D sticksheroll = i.GetComponent<Rigidbody2D>();
-            sticksheroll.isKinematic = false;
+        GameObject[] characters = GameObject.FindGameObjectsWithTag("cha");
+        foreach (GameObject i in characters) {
+            Rigidbody2D characterbody = i.GetComponent<Rigidbody2D>();
+            characterbody.isKinematic = false;
         }
         PrototypeHandling ph = GameObject.Find("PlayerInput").GetComponent<PrototypeHandling>();
         ph.paused = false;
@@ -1169,31 +1162,31 @@ public class MenuSwitcher : MonoBehaviour
         // For a name like "Do_LoadLevel12" the suffix is 2 characters, so this leaves
         // "Do_LoadLevel". A name that equals "Do_LoadLevel" exactly gives a length of 0, so the
         // whole name is the method name and the empty suffix fails to parse.
-        string newusefullname = uiItem.name.Substring(0, uiItem.name.Length - numberofdigits);
-        string savebonusnumber = uiItem.name.Substring(uiItem.name.Length - numberofdigits, numberofdigits);
+        string methodname = uiItem.name.Substring(0, uiItem.name.Length - numberofdigits);
+        string numbersuffix = uiItem.name.Substring(uiItem.name.Length - numberofdigits, numberofdigits);
 
-        int bonusint = 0;
+        int number = 0;
         // A suffix that is not a number, for example the "e" in "Do_MainMenu", means the full name
         // minus that character is looked up. That lookup finds no method.
-        bool inttry = int.TryParse(savebonusnumber, out bonusint);
+        bool hasnumber = int.TryParse(numbersuffix, out number);
 
-        if (inttry == true) {
+        if (hasnumber == true) {
             try {
                 // GetMethod returns null for an unknown name, so the NullReferenceException below
                 // is how a missing method shows up. Overloaded public names would make GetMethod
                 // throw AmbiguousMatchException, and that exception is not caught here.
-                this.GetType().GetMethod(newusefullname).Invoke(this, new object[] { (bonusint) });
+                this.GetType().GetMethod(methodname).Invoke(this, new object[] { number });
             }
             catch (NullReferenceException) {
-                Debug.LogWarning("No Method found with Name: " + newusefullname);
+                Debug.LogWarning("No Method found with Name: " + methodname);
             }
         }
         else {
             try {
-                this.GetType().GetMethod(newusefullname).Invoke(this, null);
+                this.GetType().GetMethod(methodname).Invoke(this, null);
             }
             catch (NullReferenceException) {
-                Debug.LogWarning("No Method found with Name: " + newusefullname);
+                Debug.LogWarning("No Method found with Name: " + methodname);
             }
         }
     }
@@ -1221,10 +1214,10 @@ public class MenuSwitcher : MonoBehaviour
 
     private void ClearTitleBoxCollider()
     {
-        GameObject collidertothedoom = GameObject.Find("1a_Title/Do_ToMenu3");
-        Collider colliderbystander = collidertothedoom.GetComponent<BoxCollider>();
+        GameObject titlebutton = GameObject.Find("1a_Title/Do_ToMenu3");
+        Collider titlecollider = titlebutton.GetComponent<BoxCollider>();
 
-        colliderbystander.enabled = false;
+        titlecollider.enabled = false;
     }
 
     public void NotifyChallenge()
