@@ -363,7 +363,7 @@ public class PrototypeHandling : MonoBehaviour {
                 SoundMachine.Instance.StartExternalSoundPlay(3);
                 
                 // Reports the full scene name, not the trimmed levelname.
-                unlocker.ReportLeveWin(Application.loadedLevelName);
+                unlocker.ReportLevelWin(Application.loadedLevelName);
             }
             else
             {

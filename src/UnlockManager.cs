@@ -126,13 +126,11 @@ public class UnlockManager : MonoBehaviour
     /// </summary>
     public void ReportLevelPlay(string levelname)
     {		
-		var levelLetter = levelname;
-		
 		var levelNumber = levelname.Substring(0, levelname.Length - 1);
 		levelNumber = levelNumber.Replace("Level_", string.Empty);
 		
 
-		levelLetter = levelLetter.Substring(levelLetter.Length - 1, 1);
+		var levelLetter = levelname.Substring(levelname.Length - 1, 1);
 		
 		
         // An unknown letter records nothing, but the state is still saved.
@@ -154,15 +152,13 @@ public class UnlockManager : MonoBehaviour
         SaveState();
     }
 
-    public void ReportLeveWin(string levelname)
+    public void ReportLevelWin(string levelname)
     {
-		var levelLetter = levelname;
-		
 		var levelNumber = levelname.Substring(0, levelname.Length - 1);
 		levelNumber = levelNumber.Replace("Level_", string.Empty);
 		
 
-		levelLetter = levelLetter.Substring(levelLetter.Length - 1, 1);	
+		var levelLetter = levelname.Substring(levelname.Length - 1, 1);	
 		
         switch (levelLetter)
         {
@@ -179,7 +175,7 @@ public class UnlockManager : MonoBehaviour
 					{
 						// Found on the first use and then cached. This fails if no "UICamera"
 						// object with a MenuSwitcher exists.
-						menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>() as MenuSwitcher;
+						menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>();
 						menuswitcher.ShowFinish(1);
 					}
 					
@@ -200,7 +196,7 @@ public class UnlockManager : MonoBehaviour
 						menuswitcher.ShowUnlock(2);
                     else
                     {
-                        menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>() as MenuSwitcher;
+                        menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>();
                         menuswitcher.ShowUnlock(2);
                     }
 					
@@ -217,7 +213,7 @@ public class UnlockManager : MonoBehaviour
 							menuswitcher.ShowFinish(2);
                         else
                         {
-                            menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>() as MenuSwitcher;
+                            menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>();
                             menuswitcher.ShowFinish(2);
                         }
 						
@@ -233,7 +229,7 @@ public class UnlockManager : MonoBehaviour
 							menuswitcher.ShowUnlock(3);
                         else
                         {
-                            menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>() as MenuSwitcher;
+                            menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>();
                             menuswitcher.ShowUnlock(3);
                         }
 						
@@ -249,7 +245,7 @@ public class UnlockManager : MonoBehaviour
 							menuswitcher.ShowFinish(3);
                         else
                         {
-                            menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>() as MenuSwitcher;
+                            menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>();
                             menuswitcher.ShowFinish(3);
                         }
 						
@@ -265,7 +261,7 @@ public class UnlockManager : MonoBehaviour
 							menuswitcher.ShowUnlock(4);
                         else
                         {
-                            menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>() as MenuSwitcher;
+                            menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>();
                             menuswitcher.ShowUnlock(4);
                         }
 						
@@ -282,7 +278,7 @@ public class UnlockManager : MonoBehaviour
 							menuswitcher.ShowFinish(4);
                         else
                         {
-                            menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>() as MenuSwitcher;
+                            menuswitcher = GameObject.Find("UICamera").GetComponent<MenuSwitcher>();
                             menuswitcher.ShowFinish(4);
                         }
 

@@ -64,17 +64,17 @@ namespace Tests
             Assert.Equal(1, PlayerPrefs.GetInt("playedWinter11"));
 
             var complete = GameObject.Find("UICamera").GetComponent<MenuSwitcher>().completesprite;
-            um.ReportLeveWin("Level_14e");
+            um.ReportLevelWin("Level_14e");
             Assert.Equal((15, 3), (um.season2Levels, um.unlockedSeasons));
             Assert.False(complete.enabled);
-            um.ReportLeveWin("Level_6s");
+            um.ReportLevelWin("Level_6s");
             Assert.Equal((7, 3), (um.season1Levels, um.unlockedSeasons));
-            um.ReportLeveWin("Level_2e");
+            um.ReportLevelWin("Level_2e");
             Assert.Equal(15, um.season2Levels);
             Assert.True(complete.enabled);
             Assert.Equal("complete-early", complete.sprite.name);
             complete.enabled = false;
-            um.ReportLeveWin("Level_15e");
+            um.ReportLevelWin("Level_15e");
             Assert.False(complete.enabled);
         }
 
