@@ -24,8 +24,8 @@ public class Character : MonoBehaviour {
     void Awake () {
         if (!protomaster)
         {
-            GameObject _o = GameObject.Find("PlayerInput");
-            if (_o != null) this.protomaster = _o.GetComponent<PrototypeHandling>();   
+            GameObject playerinput = GameObject.Find("PlayerInput");
+            if (playerinput != null) this.protomaster = playerinput.GetComponent<PrototypeHandling>();   
         }
     }
 

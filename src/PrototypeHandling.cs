@@ -381,9 +381,9 @@ public class PrototypeHandling : MonoBehaviour {
 	{
         // Finds every ShapeObject in the scene, including blocks not tagged "blk", and releases
         // them from kinematic mode.
-        ShapeObject[] thetile = (ShapeObject[])FindObjectsOfType(typeof(ShapeObject));
+        ShapeObject[] shapes = (ShapeObject[])FindObjectsOfType(typeof(ShapeObject));
 
-        foreach (ShapeObject item in thetile)
+        foreach (ShapeObject item in shapes)
         {
             item.MakeMeActive();
         }

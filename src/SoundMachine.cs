@@ -167,7 +167,7 @@ public class SoundMachine : MonoBehaviour
             float i = 0.0f;
             // Progress grows by deltaTime divided by the fade time; with timer 2 and 60 fps each
             // frame adds about 0.0083.
-            float step = 1.0f / (float)timer;
+            float step = 1.0f / timer;
 
             if (!track.isPlaying)
             {
@@ -191,7 +191,7 @@ public class SoundMachine : MonoBehaviour
 			float start = track.volume;
 			float end = volume;
             float i = 0.0f;
-            float step = 1.0f / (float)timer;
+            float step = 1.0f / timer;
          
             while (i <= 1.0f)
             {

@@ -158,9 +158,7 @@ namespace Challenge
 
         private string GetChallengeString()
         {
-            string challengeString = PlayerPrefs.GetString(PP_CHALLENGE_KEY, string.Empty);
-            
-            return challengeString;
+            return PlayerPrefs.GetString(PP_CHALLENGE_KEY, string.Empty);
         }
 
         public static NameValueCollection ParseQueryString(string s)

@@ -168,7 +168,6 @@ namespace Challenge
 	        }
 	        else
 	        {
-	            tk2dSlicedSprite eMailBg = this.eMailTrigger.gameObject.GetComponent <tk2dSlicedSprite>();
 	            this.eMailBg.color = new Color(1, 0, 0);
 	        }
 	    }
